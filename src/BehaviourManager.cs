@@ -46,7 +46,7 @@ public class BehaviourManager : MonoBehaviour {
 	public void RunBehaviours(ObjectBase.ObjectShape SHAPE) {
 		//Handle transforming between shapes
 		if (presumedShape != controlObj.ObjShape) {
-			if (presumedShape != ObjectBase.ObjectShape.Empty) {
+			if (presumedShape != ObjectBase.ObjectShape.None) {
 				RunOnDisableEvent();
 			}
 			presumedShape = controlObj.ObjShape; //Set new presumed shape
