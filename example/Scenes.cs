@@ -71,7 +71,12 @@ public static class Scenes {
 		Button("Back", settings, manager).TargetMenu = "Main";
 	}
 
+	// Objects update in the order they are made: the game manager checks stability before the
+	// player drains it.
 	static void Game() {
+		GameObject managerObj = new GameObject("GameManager");
+		managerObj.tag = "GameManager";
+		GameManager manager = managerObj.AddComponent<GameManager>();
 		GameObject prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
 		GameObject pulse = Child("Pulse", prefabs);
@@ -137,9 +142,6 @@ public static class Scenes {
 		hidden.AddComponent<PositionJitter>().Intensity = Floats(0.02f, 0.08f);
 		TextMesh hiddenText = hidden.GetComponent<TextMesh>();
 
-		GameObject managerObj = new GameObject("GameManager");
-		managerObj.tag = "GameManager";
-		GameManager manager = managerObj.AddComponent<GameManager>();
 		manager.PauseMenuObj = pause;
 		manager.ObjectManagerObj = objects;
 		manager.PlayerObj = player;

@@ -12,15 +12,15 @@ using Xunit;
 static class Play {
 	public static void Start(bool keepPrefs = false) {
 		if (!keepPrefs) {
-			Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+			NewPrefs();
 		}
 		Console.SetError(TextWriter.Null);
 		Host.Start();
 	}
 
 	// Starts at the intro, so the settings are loaded, then goes straight to the scene.
-	public static void To(string scene) {
-		Start();
+	public static void To(string scene, bool keepPrefs = false) {
+		Start(keepPrefs);
 		Run(1);
 		Application.LoadLevel(scene);
 		Run(1);
@@ -36,6 +36,33 @@ static class Play {
 
 	public static T Get<T>(string name) where T : Component {
 		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public static string Text(string name) {
+		return Get<TextMesh>(name).text;
+	}
+
+	public static float Volume(string name) {
+		return Get<AudioSource>(name).volume;
+	}
+
+	public static float Fade {
+		get { return GameObject.Find("FadeScreen").renderer.sharedMaterial.GetColor("_MainColor").a; }
+	}
+
+	static void NewPrefs() {
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+	}
+
+	// Starts with saved settings, as a save before this start left them.
+	public static void StartSaved(float volume) {
+		NewPrefs();
+		PlayerPrefs.SetInt("ResX", 1600);
+		PlayerPrefs.SetInt("ResY", 900);
+		PlayerPrefs.SetString("FullScreen", "False");
+		PlayerPrefs.SetFloat("Volume", volume);
+		PlayerPrefs.SetString("SettingsWritten", "true");
+		Start(true);
 	}
 
 	public static PlayerBehaviours Player {

@@ -50,14 +50,15 @@ namespace UnityEngine {
 
 		// The load happens at the end of the frame.
 		public static void LoadLevel(string name) {
-			Engine.pendingScene = Engine.sceneNames.IndexOf(name);
-			if (Engine.pendingScene < 0) {
+			if (!Engine.sceneNames.Contains(name)) {
 				Debug.LogError("Level '" + name + "' is not in the build.");
 			}
+			LoadLevel(Engine.sceneNames.IndexOf(name));
 		}
 
 		public static void LoadLevel(int index) {
 			Engine.pendingScene = index;
+			Engine.LoadPending();
 		}
 
 		public static void Quit() {
