@@ -90,10 +90,9 @@ public class AudioManager : MonoBehaviour {
 						done++;
 					}
 				} else if (fadingUp) {
-					// Fading up is counted as done only at a percent of 1 or more, so a masterPerc
-					// below 1 keeps this branch running after the timer passes FadeTime.
-					audioObj.SetVolToPerc((timer / FadeTime) * masterPerc);
-					if (audioObj.CurrentPerc() >= 1f) {
+					// Fading up is done once the volume reaches masterPerc, and goes no higher.
+					audioObj.SetVolToPerc(Mathf.Clamp01(timer / FadeTime) * masterPerc);
+					if (audioObj.CurrentPerc() >= masterPerc) {
 						done++;
 					}
 				}

@@ -72,9 +72,8 @@ public class HexBehaviours {
 			GameObject go = Object.Instantiate (PulsePrefab, mngr.transform.position, Quaternion.identity) as GameObject;
 			go.GetComponent<Pulse> ().Init (mngr.gameObject); //Pulse shouldnt hit me the bad boy
 			go.transform.parent = mngr.transform; //Set pulse's parent to this object
-			// This is inside the chance check, so it is set only when a pulse actually spawned.
-			hasPulsed = true; //We pulsed, regardless of spawn chance
 		}
+		hasPulsed = true; //We pulsed, regardless of spawn chance
 	}
 
 	public void SetNewHeading() {

@@ -7,9 +7,9 @@ public class PhaseOne
     public string HiddenTextToSay = "Water, water...";
     public GameObject PlayerObj;
     /// <summary>
-    /// Color takes values from 0 to 1, so these components are far above that range.
+    /// The grey 50, 50, 50 of 255, at full alpha; Color takes values from 0 to 1.
     /// </summary>
-    public Color InitHiddenTextColor = new Color(50f, 50f, 50f, 255f);
+    public Color InitHiddenTextColor = new Color(50f / 255f, 50f / 255f, 50f / 255f, 1f);
     public TextMesh HiddenTextDisp;
     public float MusicFadeTime = 1f;
     public GameObject[] MusicObjs = new GameObject[0];
