@@ -137,6 +137,27 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void APoppedLeashingCircleNoLongerSlowsThePlayer_AndAnUnlistedObjectIsNotDespawned() {
+		Play.To("Game");
+		GameObject circle = Play.Place(Circle, ObjectBase.ObjectColor.Red, 3f, 0f);
+		Play.Run(1);
+		Assert.Contains(circle, Play.Player.sandBaggers);
+		Play.Field.DespawnObject(circle);
+		Play.Run(2);
+		Assert.Empty(Play.Player.sandBaggers);
+		float x = PlayerTransform.position.x;
+		Play.Run(60, "A");
+		Assert.Equal(x - 2f, PlayerTransform.position.x, 2);
+
+		GameObject[] field = Play.Field.SPAWNED_OBJS;
+		GameObject background = GameObject.Find("Background");
+		Play.Field.DespawnObject(background);
+		Play.Run(1);
+		Assert.True(background);
+		Assert.Subset(new HashSet<GameObject>(Play.Field.SPAWNED_OBJS), new HashSet<GameObject>(field));
+	}
+
+	[Fact]
 	public void AHexRollsForItsPulseOncePerStop() {
 		Play.To("Game");
 		GameObject hex = Play.Place(Hex, ObjectBase.ObjectColor.Red, 5f, 5f);

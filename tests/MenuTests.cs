@@ -148,6 +148,18 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void TheMasterVolumeIsRefusedWhileAFadeRuns_AndTakenAfterIt() {
+		Play.To("MainMenu");
+		Play.Click("Settings");
+		Play.Click("Bar2");
+		Assert.Equal(1f, Play.Get<AudioManager>("AudioManager").MasterPerc());
+		Play.Run(60);
+		Play.Click("Bar2");
+		Assert.Equal(0.2f, Play.Get<AudioManager>("AudioManager").MasterPerc(), 3);
+		Assert.Equal(0.2f, Play.Volume("Music"), 3);
+	}
+
+	[Fact]
 	public void Credits_MusicFadesIn_TheTimedEventsFadeItDownAndReturnToTheMenu() {
 		Play.To("Credits");
 		Play.Run(59);
