@@ -34,9 +34,9 @@ public static class Scenes {
 		GameObject settings = Menu("Settings");
 		menus.Menus = new GameObject[] { main, settings };
 
-		Button("Play", main, manager).SceneToLoad = "Game";
-		Button("Settings", main, manager).TargetMenu = "Settings";
-		Button("Credits", main, manager).SceneToLoad = "Credits";
+		Load("Play", main, manager, "Game");
+		GoTo("Settings", main, manager, "Settings");
+		Load("Credits", main, manager, "Credits");
 		GameObject quit = Visual("Quit", main, "Quit");
 		quit.AddComponent<QuitButton>();
 		quit.AddComponent<PlatformRemover>().Web = false;
@@ -46,8 +46,8 @@ public static class Scenes {
 		ResolutionSwitcher switcher = resolution.AddComponent<ResolutionSwitcher>();
 		switcher.ResDisp = resolution.GetComponent<TextMesh>();
 		switcher.SupportedResolutions = new ResSwitcherData[] { Res(1280, 720), Res(1600, 900), Res(1920, 1080) };
-		Button("NextRes", settings, manager).Messages = new MessageTarget[] { Message(resolution, "NextRes") };
-		Button("PrevRes", settings, manager).Messages = new MessageTarget[] { Message(resolution, "PrevRes") };
+		Button(Visual("NextRes", settings, ">"), manager).Messages = new MessageTarget[] { Message(resolution, "NextRes") };
+		Button(Visual("PrevRes", settings, "<"), manager).Messages = new MessageTarget[] { Message(resolution, "PrevRes") };
 
 		GameObject fullScreen = Visual("FullScreen", settings, "Full screen");
 		switcher.FullScreenToggle = fullScreen;
@@ -68,7 +68,7 @@ public static class Scenes {
 		}
 
 		Visual("Save", settings, "Save").AddComponent<SettingsSaveButton>().ResSwapperObj = resolution;
-		Button("Back", settings, manager).TargetMenu = "Main";
+		GoTo("Back", settings, manager, "Main");
 	}
 
 	// Objects update in the order they are made: the game manager checks stability before the
@@ -210,11 +210,16 @@ public static class Scenes {
 		return menu;
 	}
 
-	static MenuButtonBase Button(string name, GameObject menu, GameObject manager) {
+	static void GoTo(string name, GameObject menu, GameObject manager, string target) {
 		MenuButtonBase button = Button(Visual(name, menu, name), manager);
-		button.GoToMenu = name == "Settings" || name == "Back";
-		button.LoadScene = name == "Play" || name == "Credits";
-		return button;
+		button.GoToMenu = true;
+		button.TargetMenu = target;
+	}
+
+	static void Load(string name, GameObject menu, GameObject manager, string scene) {
+		MenuButtonBase button = Button(Visual(name, menu, name), manager);
+		button.LoadScene = true;
+		button.SceneToLoad = scene;
 	}
 
 	static MenuButtonBase Button(GameObject visual, GameObject manager) {

@@ -51,7 +51,7 @@ namespace UnityEngine {
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(source, map);
 			foreach (KeyValuePair<Object, Object> pair in map) {
-				if (pair.Key is MonoBehaviour || (pair.Key is Component && !(pair.Key is Transform))) {
+				if (pair.Key is Component && !(pair.Key is Transform)) {
 					CopyFields(pair.Key, pair.Value, typeof(Component), map);
 				}
 			}
