@@ -89,8 +89,18 @@ public static class Host {
 			foreach (GameObject dot in behaviours.Dots) {
 				dots += dot.renderer.enabled ? 1 : 0;
 			}
+			GameObject[] spawned = GameObject.FindGameObjectWithTag("ObjectManager").GetComponent<ObjectManager>().SPAWNED_OBJS;
+			List<string> shapes = new List<string>();
+			foreach (ObjectBase.ObjectShape shape in Enum.GetValues(typeof(ObjectBase.ObjectShape))) {
+				int count = Array.FindAll(spawned, obj => obj.GetComponent<ObjectBase>().ObjShape == shape).Length;
+				if (count > 0) {
+					shapes.Add(shape + " " + count);
+				}
+			}
+			Vector3 text = GameObject.Find("HiddenText").transform.position;
 			parts.Add("phase " + manager.PhaseState + " player " + player.transform.position + " " + player.GetComponent<ObjectBase>().ObjColor
-				+ " stability " + Number(behaviours.CurrentStability) + " dots " + dots + " objects " + GameObject.FindGameObjectWithTag("ObjectManager").GetComponent<ObjectManager>().SPAWNED_OBJS.Length
+				+ " stability " + Number(behaviours.CurrentStability) + " dots " + dots + " leashed " + behaviours.sandBaggers.Length
+				+ " objects " + spawned.Length + " (" + string.Join(", ", shapes) + ") text at " + Number(text.x) + ", " + Number(text.y)
 				+ " background " + GameObject.Find("Background").GetComponent<BackgroundGenerator>().SPAWNED_ELEMENTS.Length + (GameObject.Find("PauseMenu").GetComponent<PauseMenu>().isPaused() ? " PAUSED" : ""));
 		}
 		return string.Join(" | ", parts);
