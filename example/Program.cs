@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// Plays the game from commands, one a line: "N [KEY...]" runs N frames of 1/60 s with those keys
 /// held (released on the next frame run), "click NAME" presses and releases the mouse on that
-/// object, "hover NAME" moves the mouse onto it. Each command prints what the screen shows.
+/// object, "hover NAME" moves the mouse onto it. Each command prints what the screen shows; when its
+/// last frame loaded a scene, that scene's first frame runs before.
 /// </summary>
 public static class Host {
 	static GameObject hovered;
@@ -42,8 +43,14 @@ public static class Host {
 					return "unknown key " + words[i];
 				}
 			}
+			string scene = null;
 			for (int i = 0; i < frames && !Engine.QuitRequested; i++) {
+				scene = Engine.SceneName;
 				Engine.Frame(1f / 60f, keys);
+			}
+			// A scene is first drawn after its first frame.
+			if (scene != null && scene != Engine.SceneName && !Engine.QuitRequested) {
+				Engine.Frame(1f / 60f);
 			}
 		} else {
 			return "commands: N [KEY...] | click NAME | hover NAME";

@@ -34,9 +34,9 @@ public static class Scenes {
 		GameObject settings = Menu("Settings");
 		menus.Menus = new GameObject[] { main, settings };
 
-		Load("Play", main, manager, "Game");
+		Load("Play", main, manager, "Game", audioManager);
 		GoTo("Settings", main, manager, "Settings");
-		Load("Credits", main, manager, "Credits");
+		Load("Credits", main, manager, "Credits", audioManager);
 		GameObject quit = Visual("Quit", main, "Quit");
 		quit.AddComponent<QuitButton>();
 		quit.AddComponent<PlatformRemover>().Web = false;
@@ -216,10 +216,13 @@ public static class Scenes {
 		button.TargetMenu = target;
 	}
 
-	static void Load(string name, GameObject menu, GameObject manager, string scene) {
+	// Fades the menu music out, and loads once the fade is over.
+	static void Load(string name, GameObject menu, GameObject manager, string scene, GameObject audioManager) {
 		MenuButtonBase button = Button(Visual(name, menu, name), manager);
 		button.LoadScene = true;
 		button.SceneToLoad = scene;
+		button.SceneLoadDelay = audioManager.GetComponent<AudioManager>().FadeTime;
+		button.Messages = new MessageTarget[] { Message(audioManager, "FadeDown") };
 	}
 
 	static MenuButtonBase Button(GameObject visual, GameObject manager) {

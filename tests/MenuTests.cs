@@ -35,8 +35,12 @@ public class MenuTests {
 		Play.Click("Back");
 		Assert.Equal("Main", Play.Get<MenuManger>("MenuManager").GetCurrentMenu().MenuName);
 		Play.Click("Play");
-		Play.Run(1);
+		Play.Run(30);
+		Assert.Equal("MainMenu", Engine.SceneName);
+		Assert.InRange(Play.Volume("Music"), 0.45f, 0.55f);
+		Play.Run(31);
 		Assert.Equal("Game", Engine.SceneName);
+		Assert.Equal(0f, Play.Volume("Music"));
 	}
 
 	[Fact]
@@ -64,8 +68,9 @@ public class MenuTests {
 		Console.SetOut(console);
 		Assert.Contains("OpenURL https://example.com/", output.ToString());
 		Play.Click("Credits");
-		Play.Run(1);
+		Play.Run(61);
 		Assert.Equal("Credits", Engine.SceneName);
+		Assert.Equal(0f, Play.Volume("Music"));
 
 		Play.To("MainMenu");
 		Assert.NotNull(GameObject.Find("Quit"));
@@ -100,6 +105,7 @@ public class MenuTests {
 		Assert.Equal(1600, Screen.width);
 		Play.Click("PrevRes");
 		Assert.Equal("1280 x 720", Play.Text("Resolution"));
+		Play.Click("NextRes");
 		Play.Click("FullScreen");
 		Assert.True(Screen.fullScreen);
 		Assert.True(GameObject.Find("Check").renderer.enabled);
@@ -112,8 +118,10 @@ public class MenuTests {
 		Play.Click("Save");
 
 		Play.To("MainMenu", true);
+		Assert.Equal(1600, Screen.width);
+		Assert.Equal(900, Screen.height);
 		Play.Click("Settings");
-		Assert.Equal("1280 x 720", Play.Text("Resolution"));
+		Assert.Equal("1600 x 900", Play.Text("Resolution"));
 		Assert.True(GameObject.Find("Check").renderer.enabled);
 		Assert.True(Screen.fullScreen);
 		Assert.Equal("40%", Play.Text("VolumePercent"));
@@ -177,10 +185,12 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Credits_AnyKeySkipsToTheMenu() {
+	public void Credits_AnyKeySkipsToTheMenu_WhichTheLineShowsAfterItsFirstFrame() {
 		Play.To("Credits");
 		Play.Run(10);
-		Play.Run(1, "Return");
+		string line = Play.Run(1, "Return");
 		Assert.Equal("MainMenu", Engine.SceneName);
+		Assert.Contains("menu Main", line);
+		Assert.DoesNotContain("\"Back\"", line);
 	}
 }

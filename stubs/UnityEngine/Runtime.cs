@@ -75,9 +75,24 @@ namespace UnityEngine {
 		public int width, height;
 	}
 
+	// The size and mode are kept in the prefs file whenever they change, and the next start begins
+	// from them, as the engine's player does.
 	public static class Screen {
-		public static int width = 1280, height = 720;
-		public static bool fullScreen;
+		static int screenWidth = 1280, screenHeight = 720;
+		static bool full;
+
+		public static int width {
+			get { return screenWidth; }
+		}
+
+		public static int height {
+			get { return screenHeight; }
+		}
+
+		public static bool fullScreen {
+			get { return full; }
+			set { SetResolution(screenWidth, screenHeight, value); }
+		}
 
 		// The desktop's size: a fixed value here.
 		public static Resolution currentResolution {
@@ -85,9 +100,21 @@ namespace UnityEngine {
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen) {
-			Screen.width = width;
-			Screen.height = height;
-			fullScreen = fullscreen;
+			if (width != screenWidth || height != screenHeight || fullscreen != full) {
+				PlayerPrefs.SetInt("Screen width", width);
+				PlayerPrefs.SetInt("Screen height", height);
+				PlayerPrefs.SetInt("Screen fullscreen", fullscreen ? 1 : 0);
+			}
+			screenWidth = width;
+			screenHeight = height;
+			full = fullscreen;
+		}
+
+		// 1280x720 windowed where none are kept.
+		internal static void Restore() {
+			screenWidth = PlayerPrefs.GetInt("Screen width", 1280);
+			screenHeight = PlayerPrefs.GetInt("Screen height", 720);
+			full = PlayerPrefs.GetInt("Screen fullscreen") == 1;
 		}
 	}
 
