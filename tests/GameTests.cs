@@ -198,9 +198,7 @@ public class GameTests {
 		Play.Run(1);
 		Assert.Equal(4, game.PhaseState);
 		Assert.Equal("Nor any drop to drink.", Play.Text("HiddenText"));
-		foreach (GameObject obj in Play.Field.SPAWNED_OBJS) {
-			obj.transform.position = new Vector3(500f, 500f, 0f);
-		}
+		Play.SendFieldAway();
 		Assert.True(Flashes());
 		Assert.Empty(Play.Field.SPAWNED_OBJS);
 		Play.Run(60 * 60 + 30);

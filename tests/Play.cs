@@ -73,11 +73,16 @@ static class Play {
 		get { return Get<ObjectManager>("ObjectManager"); }
 	}
 
-	// Sends the field away (it despawns), then places one object of the given shape and colour.
-	public static GameObject Place(ObjectBase.ObjectShape shape, ObjectBase.ObjectColor color, float x, float y) {
+	// Sends the field far away, where it despawns on the next frame.
+	public static void SendFieldAway() {
 		foreach (GameObject obj in Field.SPAWNED_OBJS) {
 			obj.transform.position = new Vector3(500f, 500f, 0f);
 		}
+	}
+
+	// Sends the field away, then places one object of the given shape and colour.
+	public static GameObject Place(ObjectBase.ObjectShape shape, ObjectBase.ObjectColor color, float x, float y) {
+		SendFieldAway();
 		Run(1);
 		GameObject placed = Field.SpawnNewObject(shape, color);
 		placed.transform.position = GameObject.Find("Player").transform.position + new Vector3(x, y, 0f);

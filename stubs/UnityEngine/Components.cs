@@ -49,8 +49,9 @@ namespace UnityEngine {
 				if (!enabled || !gameObject.activeInHierarchy || cam == null) {
 					return false;
 				}
-				float halfHeight = cam.orthographicSize + transform.WorldScale() / 2f;
-				float halfWidth = cam.orthographicSize * Screen.width / Screen.height + transform.WorldScale() / 2f;
+				float halfSize = transform.WorldScale() / 2f;
+				float halfHeight = cam.orthographicSize + halfSize;
+				float halfWidth = cam.orthographicSize * Screen.width / Screen.height + halfSize;
 				Vector3 offset = transform.position - cam.transform.position;
 				return Mathf.Abs(offset.x) <= halfWidth && Mathf.Abs(offset.y) <= halfHeight;
 			}
