@@ -162,10 +162,10 @@ public class AudioManager : MonoBehaviour {
 			dupesInfo tempInfo = GetDupeInfo(AudioObjects[i].gameObject.name); //Grab all objects with same name
 			if (tempInfo.dupe) {
 				for (int x = 0; x < tempInfo.dupes.Length; x++) { //Find longest living object
-					// longest starts at 0, so if every duplicate has a lifetime of 0 the keeper
-					// stays at index 0, which may not belong to this name.
+					// The keeper starts at the first object of this name, so if every duplicate has a
+					// lifetime of 0 the first one is kept.
 					float longest = 0;
-					int keeper = 0;
+					int keeper = tempInfo.dupes[0];
 					for (int i2 = 0; i2 < tempInfo.dupes.Length; i2++) {
 						if (AudioObjects[tempInfo.dupes[i2]].GetComponent<AudioObject>().LifeTime() > longest) {
 							longest = AudioObjects[tempInfo.dupes[i2]].GetComponent<AudioObject>().LifeTime();

@@ -26,7 +26,9 @@ public class BackgroundGenerator : MonoBehaviour {
 	public GameObject[] SPAWNED_ELEMENTS = new GameObject[0]; //Instantiated gameobjects we've spawned into the world for background use!
 
 	void Start () {
-		PlayerTrans = GameObject.FindGameObjectWithTag("Player").transform; //Cache player trans.
+		if (GameObject.FindGameObjectWithTag("Player")) {
+			PlayerTrans = GameObject.FindGameObjectWithTag("Player").transform; //Cache player trans.
+		}
 		InitSpawn(); //Pop those fuckers open at init
 	}
 	
@@ -139,14 +141,13 @@ public class BackgroundGenerator : MonoBehaviour {
 			//Handle upper/lower
 			if (win == 0 || win == 2) {
 				// Example: with a SpawnBorder y of 25 and a thickness of 20, y lies in 25..45
-				// above the player, and x lies in 0..30, which is only on the positive side before
-				// any mirroring.
+				// above the player, and x lies in -30..30.
 				newSpawn.y = SpawnBorder.y + (UnityEngine.Random.Range(0f, SpawnBorderThickness));
-				newSpawn.x = (SpawnBorder.x * RandX); //Set X to a random value within the limitss
+				newSpawn.x = (SpawnBorder.x * (RandX * 2f - 1f)); //Set X to a random value within the limitss
 				
 			} //Handle left/right
 			else if (win == 1 || win == 3) {
-				newSpawn.y = SpawnBorder.y * RandY;
+				newSpawn.y = SpawnBorder.y * (RandY * 2f - 1f);
 				newSpawn.x = SpawnBorder.x + (UnityEngine.Random.Range(0f, SpawnBorderThickness));
 			}
 			if (win == 2 || win == 3) {

@@ -72,7 +72,10 @@ public class BehaviourManager : MonoBehaviour {
 
 	//Run the OnDisable for our current behaviour
 	public void RunOnDisableEvent() {
-		if (presumedShape == ObjectBase.ObjectShape.Square) {
+		// Player behaviours ran instead of the shape's, as in RunBehaviours.
+		if (PlayerBehaviours.ENABLED) {
+			PlayerBehaviours.OnDisable();
+		} else if (presumedShape == ObjectBase.ObjectShape.Square) {
 			SquareBehaviour.OnDisable();
 		} else if (presumedShape == ObjectBase.ObjectShape.Circle) {
 			CircleBehaviour.OnDisable();
@@ -80,8 +83,6 @@ public class BehaviourManager : MonoBehaviour {
 			TriangleBehaviour.OnDisable();
 		} else if (presumedShape == ObjectBase.ObjectShape.Hex) {
 			HexBehaviour.OnDisable();
-		} else if (presumedShape == ObjectBase.ObjectShape.Hex) {
-			PlayerBehaviours.OnDisable();
 		}
 	} //End of OnDisableEvent()
 }

@@ -32,8 +32,9 @@ public class CircleBehaviours {
 		}
 
 		plyrBehavMngr = PlayerTrans.GetComponent<BehaviourManager>(); //Cache player behaviour manager to call up sandbagging commands
-		// Example: with DetectRadius 4, a player 3 units away is leashed right away on init.
-		if (Vector3.Distance(mngr.transform.position,PlayerTrans.position) <= DetectRadius) { //Player spawned inside our circle fields! OH SHIT RUN!
+		// Example: with DetectRadius 4, a player 3 units away is leashed right away on init. A circle
+		// without a leash never sandbags, as in Run.
+		if (leashLine != null && Vector3.Distance(mngr.transform.position,PlayerTrans.position) <= DetectRadius) { //Player spawned inside our circle fields! OH SHIT RUN!
 			leashLine.renderer.enabled = true;
 			plyrBehavMngr.PlayerBehaviours.AddSandbagger(mngr.gameObject); //They get sandbagged!
 		}

@@ -63,14 +63,16 @@ public class EventSequence : MonoBehaviour
 	{
 		if(active)
 		{
-			// A skip fires every event that frame. Events that already fired are sent again,
-			// because FireEvent does not check fired.
+			// A skip fires that frame every event that has not fired yet.
 			if(AllowSkip && Input.anyKeyDown)
 			{
 				Debug.LogWarning("EVENT SEQUENCE SKIP FIRED.");
 				for(int i = 0; enabled && i < Events.Length; i++)
 				{
-					Events[i].FireEvent();
+					if(!Events[i].HasFired())
+					{
+						Events[i].FireEvent();
+					}
 				}
 			}
 			

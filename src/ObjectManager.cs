@@ -194,7 +194,7 @@ public class ObjectManager : MonoBehaviour {
 
     /// <summary>
     /// Normal spawns land in a band SpawnBorderThickness wide just outside the SpawnBorder box
-    /// around the player. For example, decider 2 with x=0.5 gives y=-(9+t) and x=-8, then shifted
+    /// around the player. For example, decider 2 with x=0.75 gives y=-(9+t) and x=-8, then shifted
     /// by the player's position.
     /// </summary>
     public Vector3 GetPossibleSpawnLoc()
@@ -216,13 +216,12 @@ public class ObjectManager : MonoBehaviour {
             if( decider == 0 || decider == 2 )
             {
                 newSpawnLoc.y = SpawnBorder.y + Random.Range(0f, SpawnBorderThickness);
-                // x runs only over 0 to SpawnBorder.x on each side, so the band covers half of
-                // each edge, before mirroring.
-                newSpawnLoc.x = SpawnBorder.x * x;
+                // x runs over the whole edge, -SpawnBorder.x to SpawnBorder.x.
+                newSpawnLoc.x = SpawnBorder.x * (x * 2f - 1f);
             }
             else if ( decider == 1 || decider == 3)
             {
-                newSpawnLoc.y = SpawnBorder.y * y;
+                newSpawnLoc.y = SpawnBorder.y * (y * 2f - 1f);
                 newSpawnLoc.x = SpawnBorder.x + Random.Range(0f, SpawnBorderThickness);
             }
 
@@ -240,8 +239,11 @@ public class ObjectManager : MonoBehaviour {
             newSpawnLoc.x = Random.Range(-SpawnBorder.x, SpawnBorder.x);
             newSpawnLoc.y = Random.Range(-SpawnBorder.y, SpawnBorder.y);
 
-            // This dereferences PlayerObj without the null check used above.
-            newSpawnLoc += PlayerObj.transform.position;
+            // With no player the box is around the world origin.
+            if (PlayerObj)
+            {
+                newSpawnLoc += PlayerObj.transform.position;
+            }
         }
 
         return newSpawnLoc;

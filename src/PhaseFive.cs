@@ -62,7 +62,7 @@ public class PhaseFive
 
                 if (HiddenTextDisp)
                 {
-                    HiddenTextDisp.renderer.sharedMaterial.color = HiddenTextReveilColor;
+                    HiddenTextDisp.renderer.material.color = HiddenTextReveilColor;
                 }
             }
         }

@@ -51,9 +51,9 @@ public class SquareBehaviours
         //Return to origin rotation here...
         else if( mngr.transform.eulerAngles != origRot )
         {
-            // Lerps Euler angles at a quarter of TurnSpeed, so the return to rest is slower than
-            // turning towards the player.
-            mngr.transform.eulerAngles = Vector3.Lerp(mngr.transform.eulerAngles, origRot, Time.deltaTime * (TurnSpeed / 4f));
+            // Turns back the shorter way round at a quarter of TurnSpeed, so the return to rest is
+            // slower than turning towards the player.
+            mngr.transform.rotation = Quaternion.Slerp(mngr.transform.rotation, Quaternion.Euler(origRot), Time.deltaTime * (TurnSpeed / 4f));
         }
     }
 

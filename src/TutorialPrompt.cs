@@ -122,8 +122,14 @@ public class TutorialPrompt : MonoBehaviour
 			}
 			else
 			{
-				// Resets the tripped state so the prompt starts over if it is reactivated.
+				// Resets the tripped state and the show colour so the prompt starts over if it is
+				// reactivated, as Start does not run again.
 				TRIPPED = false;
+				currentVisColor = ShowColor;
+				for(int i = 0; i < visuals.Length; i++)
+				{
+					visuals[i].renderer.sharedMaterial.color = ShowColor;
+				}
 				gameObject.SetActive(false);
 			}
 		}

@@ -13,9 +13,9 @@ public class VolumeBarMngr : MonoBehaviour
 	{
 		audioObjs = GameObject.FindGameObjectsWithTag("AudioObj");
 		manager = GameObject.FindGameObjectWithTag("AudioManager").GetComponent<AudioManager>();
-		// A master of 0.5 with 10 bars gives index 5; a master of 1 gives 10, which SetBar clamps
-		// to 9.
-		SetBar(Mathf.RoundToInt(manager.MasterPerc() * Bars.Length));
+		// On the scale GetPerc uses: a master of 0.6 with 10 bars gives index 5, which shows 60%;
+		// a master of 1 gives 9.
+		SetBar(Mathf.RoundToInt(manager.MasterPerc() * (Bars.Length-1)));
 	}
 
 	private void Update()

@@ -113,6 +113,15 @@ public class GameTests {
 		square.GetComponent<ObjectBase>().SetObject(Triangle, ObjectBase.ObjectColor.Red);
 		Assert.Equal(1f, square.GetComponent<Rigidbody2D>().mass);
 
+		// Turned a little clockwise to the player, a square turns back to rest the short way.
+		square = Play.Place(Square, ObjectBase.ObjectColor.Red, -0.5f, -1.5f);
+		Play.Run(60);
+		Play.Run(60, "D");
+		float turned = square.transform.eulerAngles.z;
+		Assert.InRange(turned, 270f, 355f);
+		Play.Run(30);
+		Assert.InRange(square.transform.eulerAngles.z, turned + 1f, 360f);
+
 		GameObject circle = Play.Place(Circle, ObjectBase.ObjectColor.Red, 3f, 0f);
 		Play.Run(1);
 		Assert.Contains(circle, Play.Player.sandBaggers);
@@ -149,6 +158,18 @@ public class GameTests {
 		Play.Run(60, "A");
 		Assert.Equal(x - 2f, PlayerTransform.position.x, 2);
 
+		// A circle without a leash gathers, and does not slow the player.
+		GameObject bare = new GameObject("Bare");
+		bare.transform.position = PlayerTransform.position + new Vector3(3f, 0f, 0f);
+		ObjectBase bareShape = bare.AddComponent<ObjectBase>();
+		bareShape.ObjShape = Circle;
+		bareShape.ObjectRefObj = GameObject.Find("ObjectReferences");
+		bare.AddComponent<BehaviourManager>();
+		x = PlayerTransform.position.x;
+		Play.Run(60, "A");
+		Assert.Equal(x - 2f, PlayerTransform.position.x, 2);
+		Assert.True(bare.transform.position.x < x + 3f);
+
 		GameObject[] field = Play.Field.SPAWNED_OBJS;
 		GameObject background = GameObject.Find("Background");
 		Play.Field.DespawnObject(background);
@@ -174,10 +195,10 @@ public class GameTests {
 	public void Story_RunsPhasesOneToFiveWithTheirLinesFlashesAndConversions_ThenFadesToTheCredits() {
 		Play.To("Game");
 		GameManager game = Play.Get<GameManager>("GameManager");
-		Material ink = GameObject.Find("HiddenText").renderer.sharedMaterial;
+		Renderer ink = GameObject.Find("HiddenText").renderer;
 		Assert.Equal(1, game.PhaseState);
 		Assert.Equal("Water, water...", Play.Text("HiddenText"));
-		Assert.Equal(new Color(50f / 255f, 50f / 255f, 50f / 255f, 1f), ink.color);
+		Assert.Equal(new Color(50f / 255f, 50f / 255f, 50f / 255f, 1f), ink.sharedMaterial.color);
 		Assert.True(Flashes());
 
 		Play.Player.CurrentStability = 0f;
@@ -209,7 +230,7 @@ public class GameTests {
 
 		Play.Player.CurrentStability = 1f;
 		Play.Run(1);
-		Assert.Equal(Color.white, ink.color);
+		Assert.Equal(Color.white, ink.sharedMaterial.color);
 		float music = Play.Volume("GameMusic");
 		Play.Run(32 * 60);
 		Assert.Equal("Game", Engine.SceneName);
@@ -267,8 +288,15 @@ public class GameTests {
 		}
 		Assert.True(jittered);
 
+		GameObject tutorial = GameObject.Find("Tutorial");
+		Material prompt = GameObject.Find("TutorialText").renderer.sharedMaterial;
 		Play.Run(140, "D");
 		Assert.Null(GameObject.Find("Tutorial"));
+		// Shown again, the prompt starts over in its show colour.
+		tutorial.SetActive(true);
+		Play.Run(1);
+		Assert.Equal(Color.white, prompt.color);
+		tutorial.SetActive(false);
 		Vector3 cam = Camera.main.transform.position;
 		Assert.InRange(cam.x, 1f, PlayerTransform.position.x);
 

@@ -125,6 +125,14 @@ public class MenuTests {
 		Assert.True(GameObject.Find("Check").renderer.enabled);
 		Assert.True(Screen.fullScreen);
 		Assert.Equal("40%", Play.Text("VolumePercent"));
+
+		// The panel shows the master it was left at when it opens again.
+		Play.Run(61);
+		Play.Click("Bar5");
+		Play.Click("Back");
+		Play.Click("Settings");
+		Assert.Equal("60%", Play.Text("VolumePercent"));
+		Assert.Equal(0.6f, Play.Get<AudioManager>("AudioManager").MasterPerc(), 3);
 	}
 
 	[Fact]
@@ -134,8 +142,13 @@ public class MenuTests {
 		GameObject music = GameObject.Find("Music");
 		Assert.InRange(music.GetComponent<AudioSource>().pitch, 0.95f, 1.05f);
 		Application.LoadLevel("MainMenu");
+		// A new object of its own name is no duplicate: it stays.
+		GameObject birds = new GameObject("Birds");
+		birds.tag = "AudioObj";
+		birds.AddComponent<AudioSource>();
+		birds.AddComponent<AudioObject>();
 		Play.Run(1);
-		Assert.Same(music, Assert.Single(GameObject.FindGameObjectsWithTag("AudioObj")));
+		Assert.Equal(new GameObject[] { music, birds }, GameObject.FindGameObjectsWithTag("AudioObj"));
 		Assert.InRange(Play.Volume("Music"), 0f, 0.05f);
 		Play.Run(30);
 		Assert.InRange(Play.Volume("Music"), 0.45f, 0.55f);
@@ -185,10 +198,14 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Credits_AnyKeySkipsToTheMenu_WhichTheLineShowsAfterItsFirstFrame() {
+	public void Credits_AnyKeySkipsToTheMenu_WhichTheLineShowsAfterItsFirstFrame_SendingOnlyWhatHadNotFired() {
 		Play.To("Credits");
-		Play.Run(10);
+		Play.Run(9 * 60);
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
 		string line = Play.Run(1, "Return");
+		Assert.Contains("Fireing Event: 'Change'", log.ToString());
+		Assert.DoesNotContain("'Fade", log.ToString());
 		Assert.Equal("MainMenu", Engine.SceneName);
 		Assert.Contains("menu Main", line);
 		Assert.DoesNotContain("\"Back\"", line);

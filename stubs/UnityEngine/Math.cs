@@ -111,6 +111,14 @@ namespace UnityEngine {
 			q.eulerZ = euler.z;
 			return q;
 		}
+
+		// Turns from a towards b by the shorter way round; t is clamped to 0..1.
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
+			float delta = ((b.eulerZ - a.eulerZ) % 360f + 540f) % 360f - 180f;
+			Quaternion q = new Quaternion();
+			q.eulerZ = a.eulerZ + delta * Mathf.Clamp01(t);
+			return q;
+		}
 	}
 
 	public struct Color {
