@@ -35,6 +35,7 @@ public class CircleBehaviours {
 		// Example: with DetectRadius 4, a player 3 units away is leashed right away on init. A circle
 		// without a leash never sandbags, as in Run.
 		if (leashLine != null && Vector3.Distance(mngr.transform.position,PlayerTrans.position) <= DetectRadius) { //Player spawned inside our circle fields! OH SHIT RUN!
+			leashEnabled = true; //So Run does not add this sandbagger a second time
 			leashLine.renderer.enabled = true;
 			plyrBehavMngr.PlayerBehaviours.AddSandbagger(mngr.gameObject); //They get sandbagged!
 		}

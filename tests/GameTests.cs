@@ -151,6 +151,13 @@ public class GameTests {
 		GameObject circle = Play.Place(Circle, ObjectBase.ObjectColor.Red, 3f, 0f);
 		Play.Run(1);
 		Assert.Contains(circle, Play.Player.sandBaggers);
+		// Turned into a triangle and back within reach, it leashes the player once.
+		circle.GetComponent<ObjectBase>().SetObject(Triangle, ObjectBase.ObjectColor.Red);
+		Play.Run(1);
+		Assert.Empty(Play.Player.sandBaggers);
+		circle.GetComponent<ObjectBase>().SetObject(Circle, ObjectBase.ObjectColor.Red);
+		Play.Run(1);
+		Assert.Single(Play.Player.sandBaggers);
 		Play.Field.DespawnObject(circle);
 		Play.Run(2);
 		Assert.Empty(Play.Player.sandBaggers);
