@@ -115,9 +115,7 @@ namespace UnityEngine {
 		// Turns from a towards b by the shorter way round; t is clamped to 0..1.
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
 			float delta = ((b.eulerZ - a.eulerZ) % 360f + 540f) % 360f - 180f;
-			Quaternion q = new Quaternion();
-			q.eulerZ = a.eulerZ + delta * Mathf.Clamp01(t);
-			return q;
+			return Euler(new Vector3(0f, 0f, a.eulerZ + delta * Mathf.Clamp01(t)));
 		}
 	}
 
