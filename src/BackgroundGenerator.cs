@@ -129,7 +129,7 @@ public class BackgroundGenerator : MonoBehaviour {
 		Vector3 newSpawn = Vector3.zero;
 
 		//Figure out where the fuck we're spawning things at!
-		int win = UnityEngine.Random.Range(0,4);
+		int decider = UnityEngine.Random.Range(0,4);
 		float RandX = UnityEngine.Random.Range (0f, 1f);
 		float RandY = UnityEngine.Random.Range (0f, 1f);
 		//See if we have to go negative on our spawn area as well!
@@ -139,18 +139,18 @@ public class BackgroundGenerator : MonoBehaviour {
 		
 		if (!initSpawning && PlayerTrans) {
 			//Handle upper/lower
-			if (win == 0 || win == 2) {
+			if (decider == 0 || decider == 2) {
 				// Example: with a SpawnBorder y of 25 and a thickness of 20, y lies in 25..45
 				// above the player, and x lies in -30..30.
 				newSpawn.y = SpawnBorder.y + (UnityEngine.Random.Range(0f, SpawnBorderThickness));
 				newSpawn.x = (SpawnBorder.x * (RandX * 2f - 1f)); //Set X to a random value within the limitss
 				
 			} //Handle left/right
-			else if (win == 1 || win == 3) {
+			else if (decider == 1 || decider == 3) {
 				newSpawn.y = SpawnBorder.y * (RandY * 2f - 1f);
 				newSpawn.x = SpawnBorder.x + (UnityEngine.Random.Range(0f, SpawnBorderThickness));
 			}
-			if (win == 2 || win == 3) {
+			if (decider == 2 || decider == 3) {
 				// This multiplies z as well, but z is set straight after, so depth is never
 				// negated.
 				newSpawn *= -1f;

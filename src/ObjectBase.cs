@@ -132,9 +132,8 @@ public class ObjectBase : MonoBehaviour {
 
 		ObjColor = newColor;
 
-        ObjectParts newParts = new ObjectParts();
         // If no entry matches, sprite and material come back null.
-        newParts = refStorage.GetParts(newShape, newColor);
+        ObjectParts newParts = refStorage.GetParts(newShape, newColor);
         
 		SpriteObj.GetComponent<SpriteRenderer>().sharedMaterial = newParts.MATERIAL;
         SpriteObj.GetComponent<SpriteRenderer>().sprite = newParts.SPRITE;
